@@ -13,6 +13,14 @@ namespace IpT3
 		private System.Windows.Forms.Button btnSave;
 		private System.Windows.Forms.Panel pnlMain;
 		private System.Windows.Forms.TextBox txtLog;
+		private System.Windows.Forms.GroupBox grpHosts;
+		private System.Windows.Forms.ListBox lstHosts;
+		private System.Windows.Forms.Label lblHostName;
+		private System.Windows.Forms.TextBox txtHostName;
+		private System.Windows.Forms.Label lblHostAddress;
+		private System.Windows.Forms.TextBox txtHostAddress;
+		private System.Windows.Forms.Button btnAddHost;
+		private System.Windows.Forms.Button btnDeleteHost;
 		/// <summary>
 		/// Variabile di progettazione necessaria.
 		/// </summary>
@@ -43,6 +51,58 @@ namespace IpT3
 		public void options(bool Enabled)
 		{
 			btnSave.Enabled = Enabled;
+			grpHosts.Enabled = Enabled;
+			if (Enabled)
+			{
+				RefreshHosts();
+			}
+		}
+
+		private void RefreshHosts()
+		{
+			lstHosts.Items.Clear();
+			foreach (IpTableFrontEnd.ZoneIpv4 host in THEFirewall.Hosts.Values)
+			{
+				lstHosts.Items.Add(host);
+			}
+		}
+
+		private void lstHosts_Format(object sender, System.Windows.Forms.ListControlConvertEventArgs e)
+		{
+			e.Value = ((IpTableFrontEnd.ZoneIpv4)e.ListItem).ToStringLabel();
+		}
+
+		/// <summary>
+		/// The address is a.b.c.d for a single host or a.b.c.d/prefix for a network.
+		/// </summary>
+		private void btnAddHost_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				string[] address = txtHostAddress.Text.Trim().Split('/');
+				IpTableFrontEnd.ZoneIpv4 host = new IpTableFrontEnd.ZoneIpv4();
+				host.Name = txtHostName.Text.Trim();
+				host.DigitIP = Array.ConvertAll<string, int>(address[0].Split('.'), Convert.ToInt32);
+				host.Prefix = address.Length > 1 ? Convert.ToInt32(address[1]) : 32;
+				THEFirewall.AddHost(host);
+				RefreshHosts();
+				LogToScreen("Host added: " + host.ToStringLabel());
+			}
+			catch (Exception ex)
+			{
+				LogToScreen("Host not added: " + ex.Message);
+			}
+		}
+
+		private void btnDeleteHost_Click(object sender, System.EventArgs e)
+		{
+			if (lstHosts.SelectedItem != null)
+			{
+				string name = ((IpTableFrontEnd.ZoneIpv4)lstHosts.SelectedItem).Name;
+				THEFirewall.DeleteHost(name);
+				RefreshHosts();
+				LogToScreen("Host deleted: " + name);
+			}
 		}
 
 		private void ShowPanel(Form PanelForm)
@@ -89,6 +149,15 @@ namespace IpT3
 			this.btnSave = new System.Windows.Forms.Button();
 			this.pnlMain = new System.Windows.Forms.Panel();
 			this.txtLog = new System.Windows.Forms.TextBox();
+			this.grpHosts = new System.Windows.Forms.GroupBox();
+			this.lstHosts = new System.Windows.Forms.ListBox();
+			this.lblHostName = new System.Windows.Forms.Label();
+			this.txtHostName = new System.Windows.Forms.TextBox();
+			this.lblHostAddress = new System.Windows.Forms.Label();
+			this.txtHostAddress = new System.Windows.Forms.TextBox();
+			this.btnAddHost = new System.Windows.Forms.Button();
+			this.btnDeleteHost = new System.Windows.Forms.Button();
+			this.grpHosts.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// btnNew
@@ -128,11 +197,89 @@ namespace IpT3
 			this.txtLog.Size = new System.Drawing.Size(741, 110);
 			this.txtLog.TabIndex = 6;
 			// 
+			// grpHosts
+			// 
+			this.grpHosts.Controls.Add(this.btnDeleteHost);
+			this.grpHosts.Controls.Add(this.btnAddHost);
+			this.grpHosts.Controls.Add(this.txtHostAddress);
+			this.grpHosts.Controls.Add(this.lblHostAddress);
+			this.grpHosts.Controls.Add(this.txtHostName);
+			this.grpHosts.Controls.Add(this.lblHostName);
+			this.grpHosts.Controls.Add(this.lstHosts);
+			this.grpHosts.Location = new System.Drawing.Point(553, 12);
+			this.grpHosts.Name = "grpHosts";
+			this.grpHosts.Size = new System.Drawing.Size(200, 365);
+			this.grpHosts.TabIndex = 5;
+			this.grpHosts.TabStop = false;
+			this.grpHosts.Text = "Hosts";
+			// 
+			// lstHosts
+			// 
+			this.lstHosts.FormattingEnabled = true;
+			this.lstHosts.Location = new System.Drawing.Point(6, 19);
+			this.lstHosts.Name = "lstHosts";
+			this.lstHosts.Size = new System.Drawing.Size(188, 212);
+			this.lstHosts.TabIndex = 0;
+			this.lstHosts.Format += new System.Windows.Forms.ListControlConvertEventHandler(this.lstHosts_Format);
+			// 
+			// lblHostName
+			// 
+			this.lblHostName.AutoSize = true;
+			this.lblHostName.Location = new System.Drawing.Point(6, 240);
+			this.lblHostName.Name = "lblHostName";
+			this.lblHostName.Size = new System.Drawing.Size(35, 13);
+			this.lblHostName.TabIndex = 1;
+			this.lblHostName.Text = "Name";
+			// 
+			// txtHostName
+			// 
+			this.txtHostName.Location = new System.Drawing.Point(6, 256);
+			this.txtHostName.Name = "txtHostName";
+			this.txtHostName.Size = new System.Drawing.Size(188, 20);
+			this.txtHostName.TabIndex = 2;
+			// 
+			// lblHostAddress
+			// 
+			this.lblHostAddress.AutoSize = true;
+			this.lblHostAddress.Location = new System.Drawing.Point(6, 282);
+			this.lblHostAddress.Name = "lblHostAddress";
+			this.lblHostAddress.Size = new System.Drawing.Size(130, 13);
+			this.lblHostAddress.TabIndex = 3;
+			this.lblHostAddress.Text = "Address (a.b.c.d/prefix)";
+			// 
+			// txtHostAddress
+			// 
+			this.txtHostAddress.Location = new System.Drawing.Point(6, 298);
+			this.txtHostAddress.Name = "txtHostAddress";
+			this.txtHostAddress.Size = new System.Drawing.Size(188, 20);
+			this.txtHostAddress.TabIndex = 4;
+			// 
+			// btnAddHost
+			// 
+			this.btnAddHost.Location = new System.Drawing.Point(6, 330);
+			this.btnAddHost.Name = "btnAddHost";
+			this.btnAddHost.Size = new System.Drawing.Size(90, 27);
+			this.btnAddHost.TabIndex = 5;
+			this.btnAddHost.Text = "Add";
+			this.btnAddHost.UseVisualStyleBackColor = true;
+			this.btnAddHost.Click += new System.EventHandler(this.btnAddHost_Click);
+			// 
+			// btnDeleteHost
+			// 
+			this.btnDeleteHost.Location = new System.Drawing.Point(104, 330);
+			this.btnDeleteHost.Name = "btnDeleteHost";
+			this.btnDeleteHost.Size = new System.Drawing.Size(90, 27);
+			this.btnDeleteHost.TabIndex = 6;
+			this.btnDeleteHost.Text = "Delete";
+			this.btnDeleteHost.UseVisualStyleBackColor = true;
+			this.btnDeleteHost.Click += new System.EventHandler(this.btnDeleteHost_Click);
+			// 
 			// frmMain
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(765, 505);
+			this.Controls.Add(this.grpHosts);
 			this.Controls.Add(this.txtLog);
 			this.Controls.Add(this.pnlMain);
 			this.Controls.Add(this.btnSave);
@@ -142,6 +289,8 @@ namespace IpT3
 			this.Name = "frmMain";
 			this.Text = "IpT3";
 			this.Load += new System.EventHandler(this.frmMain_Load);
+			this.grpHosts.ResumeLayout(false);
+			this.grpHosts.PerformLayout();
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

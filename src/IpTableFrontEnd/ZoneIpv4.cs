@@ -168,25 +168,71 @@ namespace IpTableFrontEnd
         }
         public bool CheckIP(int[] IP)
         {
-            return false;
+            if (IP.Length != 4)
+            {
+                return false;
+            }
+            foreach (int octet in IP)
+            {
+                if (octet < 0 || octet > 255)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
+        /// <summary>
+        /// A netmask is four octets whose bits are all ones, then all zeros.
+        /// </summary>
         public bool CheckMask(int[] MASK)
         {
-            return false;
+            if (!CheckIP(MASK))
+            {
+                return false;
+            }
+            bool zeros = false;
+            foreach (int octet in MASK)
+            {
+                for (int bit = 7; bit >= 0; bit--)
+                {
+                    if (((octet >> bit) & 1) == 0)
+                    {
+                        zeros = true;
+                    }
+                    else if (zeros)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
         }
         public void FromMaskToPrefix()
         {
+            _prefix = 0;
+            foreach (int octet in _Mask)
+            {
+                for (int bit = 7; bit >= 0; bit--)
+                {
+                    _prefix += (octet >> bit) & 1;
+                }
+            }
         }
         public void FromPrefixToMask()
         {
+            for (int i = 0; i < 4; i++)
+            {
+                int ones = System.Math.Min(System.Math.Max(_prefix - 8 * i, 0), 8);
+                _Mask[i] = (255 << (8 - ones)) & 255;
+            }
         }
         public string Network()
         {
-            return null;
+            return (_DigitIP[0] & _Mask[0]) + "." + (_DigitIP[1] & _Mask[1]) + "." + (_DigitIP[2] & _Mask[2]) + "." + (_DigitIP[3] & _Mask[3]);
         }
         public string BroadCast()
         {
-            return null;
+            return (_DigitIP[0] | (255 - _Mask[0])) + "." + (_DigitIP[1] | (255 - _Mask[1])) + "." + (_DigitIP[2] | (255 - _Mask[2])) + "." + (_DigitIP[3] | (255 - _Mask[3]));
         }
         public override string ToString()
         {
