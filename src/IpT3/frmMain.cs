@@ -11,6 +11,8 @@ namespace IpT3
 		public string CurrentFileName = "";
 		private System.Windows.Forms.Button btnNew;
 		private System.Windows.Forms.Button btnSave;
+		private System.Windows.Forms.Button btnServiceWizard;
+		private System.Windows.Forms.Button btnBuild;
 		private System.Windows.Forms.Panel pnlMain;
 		private System.Windows.Forms.TextBox txtLog;
 		private System.Windows.Forms.GroupBox grpHosts;
@@ -51,6 +53,8 @@ namespace IpT3
 		public void options(bool Enabled)
 		{
 			btnSave.Enabled = Enabled;
+			btnServiceWizard.Enabled = Enabled;
+			btnBuild.Enabled = Enabled;
 			grpHosts.Enabled = Enabled;
 			if (Enabled)
 			{
@@ -127,6 +131,41 @@ namespace IpT3
 		}
 
 		/// <summary>
+		/// refFirewall is set before the wizard shows; RuleBuilder adds ANY, so the hosts are listed
+		/// again after it closes.
+		/// </summary>
+		public void ShowServiceWizard()
+		{
+			frmServiceWizard wizard = new frmServiceWizard();
+			wizard.refFirewall = THEFirewall;
+			wizard.ShowDialog(this);
+			wizard.Dispose();
+			RefreshHosts();
+		}
+
+		private void btnServiceWizard_Click(object sender, System.EventArgs e)
+		{
+			ShowServiceWizard();
+		}
+
+		private void btnBuild_Click(object sender, System.EventArgs e)
+		{
+			SaveFileDialog sfdScript = new SaveFileDialog();
+			sfdScript.Filter = "Shell scripts (*.sh)|*.sh";
+			sfdScript.RestoreDirectory = true;
+
+			if (sfdScript.ShowDialog() == DialogResult.OK)
+			{
+				IpTableFrontEnd.Builder.BuildFirewall(THEFirewall, sfdScript.FileName);
+				LogToScreen("Script built at " + sfdScript.FileName);
+			}
+			else
+			{
+				LogToScreen("Build cancelled");
+			}
+		}
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing )
@@ -147,6 +186,8 @@ namespace IpT3
 		{
 			this.btnNew = new System.Windows.Forms.Button();
 			this.btnSave = new System.Windows.Forms.Button();
+			this.btnServiceWizard = new System.Windows.Forms.Button();
+			this.btnBuild = new System.Windows.Forms.Button();
 			this.pnlMain = new System.Windows.Forms.Panel();
 			this.txtLog = new System.Windows.Forms.TextBox();
 			this.grpHosts = new System.Windows.Forms.GroupBox();
@@ -179,6 +220,26 @@ namespace IpT3
 			this.btnSave.Text = "Save";
 			this.btnSave.UseVisualStyleBackColor = true;
 			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
+			// 
+			// btnServiceWizard
+			// 
+			this.btnServiceWizard.Location = new System.Drawing.Point(12, 106);
+			this.btnServiceWizard.Name = "btnServiceWizard";
+			this.btnServiceWizard.Size = new System.Drawing.Size(120, 41);
+			this.btnServiceWizard.TabIndex = 2;
+			this.btnServiceWizard.Text = "Service wizard";
+			this.btnServiceWizard.UseVisualStyleBackColor = true;
+			this.btnServiceWizard.Click += new System.EventHandler(this.btnServiceWizard_Click);
+			// 
+			// btnBuild
+			// 
+			this.btnBuild.Location = new System.Drawing.Point(12, 153);
+			this.btnBuild.Name = "btnBuild";
+			this.btnBuild.Size = new System.Drawing.Size(120, 41);
+			this.btnBuild.TabIndex = 3;
+			this.btnBuild.Text = "Build script";
+			this.btnBuild.UseVisualStyleBackColor = true;
+			this.btnBuild.Click += new System.EventHandler(this.btnBuild_Click);
 			// 
 			// pnlMain
 			// 
@@ -282,6 +343,8 @@ namespace IpT3
 			this.Controls.Add(this.grpHosts);
 			this.Controls.Add(this.txtLog);
 			this.Controls.Add(this.pnlMain);
+			this.Controls.Add(this.btnBuild);
+			this.Controls.Add(this.btnServiceWizard);
 			this.Controls.Add(this.btnSave);
 			this.Controls.Add(this.btnNew);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;

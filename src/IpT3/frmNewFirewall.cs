@@ -39,6 +39,17 @@ namespace IpT3
 			_refMain.LogToScreen("New config generated");
 		}
 
+		private void button2_Click(object sender, System.EventArgs e)
+		{
+			_refMain.THEFirewall=new IpTableFrontEnd.Firewall();
+			_refMain.Text = "blank";
+			_refMain.CurrentFileName="";
+			Wizard.RetrieveDevices(_refMain.THEFirewall);
+			_refMain.options(true);
+			_refMain.LogToScreen("New config generated from this machine's devices");
+			_refMain.ShowServiceWizard();
+		}
+
 		private void button3_Click(object sender, System.EventArgs e)
 		{
 			_refMain.THEFirewall=new IpTableFrontEnd.Firewall();
@@ -108,6 +119,7 @@ namespace IpT3
 			this.button2.TabIndex = 1;
 			this.button2.Text = "Wizard";
 			this.button2.UseVisualStyleBackColor = true;
+			this.button2.Click += new System.EventHandler(this.button2_Click);
 			// 
 			// button3
 			// 

@@ -379,11 +379,14 @@ namespace IpTableFrontEnd
             // copied above.
             t.All = this.All;
             t.None = this.None;
+            t.UseMultiPorts = this.UseMultiPorts;
+            t._SourcePorts = (Hashtable)this._SourcePorts.Clone();
+            t._DestinationPorts = (Hashtable)this._DestinationPorts.Clone();
             return t;
         }
         /// <summary>
-        /// Swaps the zones, interfaces and port ranges. For example, a source range of 1024:65535
-        /// becomes the destination range. Flags and port tables start empty on the copy.
+        /// Swaps the zones, interfaces, port ranges and port tables. For example, a source range of
+        /// 1024:65535 becomes the destination range. Flags start empty on the copy.
         /// </summary>
         public override MatchCriteria CloneInverted()
         {
@@ -398,6 +401,9 @@ namespace IpTableFrontEnd
             t._maxSrc = this._maxDst;
             t._minDst = this._minSrc;
             t._maxDst = this._maxSrc;
+            t.UseMultiPorts = this.UseMultiPorts;
+            t._SourcePorts = (Hashtable)this._DestinationPorts.Clone();
+            t._DestinationPorts = (Hashtable)this._SourcePorts.Clone();
             return t;
         }
     }

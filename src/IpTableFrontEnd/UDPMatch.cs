@@ -257,11 +257,14 @@ namespace IpTableFrontEnd
             t._maxSrc = _maxSrc;
             t._minDst = _minDst;
             t._maxDst = _maxDst;
+            t.UseMultiPorts = UseMultiPorts;
+            t._SourcePorts = (Hashtable)_SourcePorts.Clone();
+            t._DestinationPorts = (Hashtable)_DestinationPorts.Clone();
             return t;
         }
         /// <summary>
-        /// The reply direction: source and destination zones, interfaces and port ranges trade
-        /// places.
+        /// The reply direction: source and destination zones, interfaces, port ranges and port
+        /// tables trade places.
         /// </summary>
         public override MatchCriteria CloneInverted()
         {
@@ -276,6 +279,9 @@ namespace IpTableFrontEnd
             t._maxSrc = _maxDst;
             t._minDst = _minSrc;
             t._maxDst = _maxSrc;
+            t.UseMultiPorts = UseMultiPorts;
+            t._SourcePorts = (Hashtable)_DestinationPorts.Clone();
+            t._DestinationPorts = (Hashtable)_SourcePorts.Clone();
             return t;
         }
     }
