@@ -104,7 +104,7 @@ namespace IpTableFrontEnd
             // Here the "!" goes before " -f" rather than after it, unlike the other options.
             if (this._FragmentFlag)
             {
-                this._MatchString += this._InvertFragment + " -f  ";
+                this._MatchString += " " + this._InvertFragment + " -f  ";
             }
             return this._MatchString;
         }

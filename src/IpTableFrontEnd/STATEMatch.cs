@@ -27,14 +27,14 @@ namespace IpTableFrontEnd
         }
         /// <summary>
         /// Returns an empty string when no state is selected. Otherwise it joins the chosen states
-        /// with commas, for example "-m state --state ESTABLISHED,RELATED".
+        /// with commas, for example " -m state --state ESTABLISHED,RELATED".
         /// </summary>
         public override string ToString()
         {
             _MatchString = "";
             if (stateINVALID || stateESTABLISHED || stateNEW || stateRELATED)
             {
-                _MatchString = "-m state --state ";
+                _MatchString = " -m state --state ";
                 if (stateINVALID)
                 {
                     _MatchString += "INVALID,";
