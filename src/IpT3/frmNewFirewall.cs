@@ -52,7 +52,6 @@ namespace IpT3
 
 		private void button3_Click(object sender, System.EventArgs e)
 		{
-			_refMain.THEFirewall=new IpTableFrontEnd.Firewall();
 			OpenFileDialog  ofdFireWallOpen    = new OpenFileDialog();
 			ofdFireWallOpen.InitialDirectory   = Application.StartupPath;
 			ofdFireWallOpen.Filter             = "Firewall files (*.FwBOX)|*.FwBOX|All files (*.*)|*.*";
