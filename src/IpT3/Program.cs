@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace IpT3
@@ -8,7 +9,13 @@ namespace IpT3
 		[STAThread]
 		static void Main()
 		{
+			Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
 			Application.Run(new frmMain());
+		}
+
+		private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+		{
+			MessageBox.Show(e.Exception.Message);
 		}
 	}
 }
