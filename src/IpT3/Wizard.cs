@@ -69,7 +69,7 @@ namespace IpT3
                             ((TCPMatch)m).UseMultiPorts = true;
                             // Each comma-separated entry must be numeric or Convert throws.
                             foreach (string s in sPorts)  // if ever more than one port is listed     
-                                ((TCPMatch)m).AddSourcePort(Convert.ToInt16(s));
+                                ((TCPMatch)m).AddSourcePort(Convert.ToUInt16(s));
                         }
                         else
                         {
@@ -135,8 +135,8 @@ namespace IpT3
                 _fw.AddHost(AnyDest);
             }
 
-            // This throws only when neither DMZ nor IFDMZ is defined.
-            if (Layout.Placement == EPlacement.DMZ && !_fw.Hosts.Contains("DMZ") && !_fw.Hosts.Contains("IFDMZ"))
+            // This throws when DMZ or IFDMZ is not defined.
+            if (Layout.Placement == EPlacement.DMZ && (!_fw.Hosts.Contains("DMZ") || !_fw.Hosts.Contains("IFDMZ")))
                 throw new Exception("Dmz needs DMZ and IFDMZ");
 
             switch (Layout.Placement)
@@ -440,7 +440,8 @@ namespace IpT3
             p.StartInfo = startInfo;
             p.Start();
             // Reads until the process output ends; an exception while parsing a line stops the
-            // loop.
+            // loop. Either way the process is disposed, which closes its output.
+            using (p)
             while (!p.StandardOutput.EndOfStream)
             {
                 line = p.StandardOutput.ReadLine().Trim();

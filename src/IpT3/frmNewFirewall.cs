@@ -61,9 +61,16 @@ namespace IpT3
 			if(ofdFireWallOpen.ShowDialog()== DialogResult.OK)
 			{
 				System.Runtime.Serialization.IFormatter ObjSerializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+				ObjSerializer.Binder = new FirewallBinder();
 				System.IO.Stream Reader = new System.IO.FileStream(ofdFireWallOpen.FileName,System.IO.FileMode.Open,System.IO.FileAccess.Read, System.IO.FileShare.Read);
-				_refMain.THEFirewall = (IpTableFrontEnd.Firewall)ObjSerializer.Deserialize(Reader);
-				Reader.Close();
+				try
+				{
+					_refMain.THEFirewall = (IpTableFrontEnd.Firewall)ObjSerializer.Deserialize(Reader);
+				}
+				finally
+				{
+					Reader.Close();
+				}
 				_refMain.CurrentFileName=ofdFireWallOpen.FileName;
 				_refMain.Text = ofdFireWallOpen.FileName;
 				_refMain.options(true);

@@ -101,8 +101,8 @@ namespace IpT3
             {
                 layoutSwich.AccessPolicy = IpT3.Wizard.EPolicy.Protected;
 
-                // Keys are host names, so ticking the same host in two zone lists makes
-                // Hashtable.Add throw ArgumentException.
+                // Keys are host name and zone, so a host ticked in two zone lists gets a rule pair
+                // for each zone.
                 foreach (ZoneIpv4 item in chkListBoxClientsLan.CheckedItems)
                 {
 
@@ -111,7 +111,7 @@ namespace IpT3
                     tmpElelemnt.host = item;
                     tmpElelemnt.Placement = IpT3.Wizard.EPlacement.Internal;
 
-                    layoutSwich.ClientList.Add(item.Name, tmpElelemnt);
+                    layoutSwich.ClientList.Add(item.Name + "/" + tmpElelemnt.Placement, tmpElelemnt);
 
 
                 }
@@ -124,7 +124,7 @@ namespace IpT3
                     tmpElelemnt.host = item;
                     tmpElelemnt.Placement = IpT3.Wizard.EPlacement.Local;
 
-                    layoutSwich.ClientList.Add(item.Name, tmpElelemnt);
+                    layoutSwich.ClientList.Add(item.Name + "/" + tmpElelemnt.Placement, tmpElelemnt);
                 }
 
                 foreach (ZoneIpv4 item in chkListBoxClientsDMZ.CheckedItems)
@@ -135,7 +135,7 @@ namespace IpT3
                     tmpElelemnt.host = item;
                     tmpElelemnt.Placement = IpT3.Wizard.EPlacement.DMZ;
 
-                    layoutSwich.ClientList.Add(item.Name, tmpElelemnt);
+                    layoutSwich.ClientList.Add(item.Name + "/" + tmpElelemnt.Placement, tmpElelemnt);
                 }
 
                 foreach (ZoneIpv4 item in chkListBoxClientsOUTSIDE.CheckedItems)
@@ -146,7 +146,7 @@ namespace IpT3
                     tmpElelemnt.host = item;
                     tmpElelemnt.Placement = IpT3.Wizard.EPlacement.External;
 
-                    layoutSwich.ClientList.Add(item.Name, tmpElelemnt);
+                    layoutSwich.ClientList.Add(item.Name + "/" + tmpElelemnt.Placement, tmpElelemnt);
 
                 }
 

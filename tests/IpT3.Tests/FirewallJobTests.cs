@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using IpTableFrontEnd;
 using Xunit;
@@ -50,11 +51,17 @@ namespace IpT3.Tests
             MemoryStream stream = new MemoryStream();
             formatter.Serialize(stream, fw);
             stream.Position = 0;
+            formatter.Binder = new FirewallBinder();
             Firewall loaded = (Firewall)formatter.Deserialize(stream);
 
             Assert.Equal(fw.ToString(), loaded.ToString());
             Assert.Contains("-N SSH", loaded.ToString());
             Assert.Equal(Script(fw), Script(loaded));
+
+            stream = new MemoryStream();
+            formatter.Serialize(stream, new System.Collections.ArrayList());
+            stream.Position = 0;
+            Assert.Throws<SerializationException>(() => formatter.Deserialize(stream));
         }
     }
 }

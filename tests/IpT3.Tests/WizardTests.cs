@@ -84,10 +84,13 @@ namespace IpT3.Tests
             Assert.Contains(rules, r => r.Contains("-s  $DMZ -d  $IFDMZ"));
         }
 
-        [Fact]
-        public void DmzPlacementWithoutDmzZonesThrows()
+        [Theory]
+        [InlineData("LAN", "IFLAN")]
+        [InlineData("LAN", "IFLAN", "DMZ")]
+        [InlineData("LAN", "IFLAN", "IFDMZ")]
+        public void DmzPlacementWithoutDmzZonesThrows(params string[] zones)
         {
-            Firewall fw = ZoneFirewall("LAN", "IFLAN");
+            Firewall fw = ZoneFirewall(zones);
             Assert.Throws<Exception>(() => Wizard.RuleBuilder(fw, Template("SSH Service"),
                 Layout(Wizard.EPlacement.DMZ, Wizard.EPolicy.Public), Zone("SRV", 9, 32), false));
         }
@@ -102,6 +105,13 @@ namespace IpT3.Tests
             Assert.Equal(6, catching.Length);
             foreach (Rule rule in catching)
                 Assert.Matches("-m multiport  --(source|destination)-port (80,443|443,80) +-j HTTP$", rule.ToString());
+
+            clsService high = new clsService();
+            high.ServiceName = "HIGH";
+            high.Ports.Add(Protocol.TCP, "8080,40000");
+            Wizard.RuleBuilder(fw, high, Layout(Wizard.EPlacement.Local, Wizard.EPolicy.Private), null, false);
+            Assert.All(((Chain)fw.FilterChains["HIGH"]).CatchRules.Values.Cast<Rule>(),
+                rule => Assert.Matches("-port (8080,40000|40000,8080) +-j HIGH$", rule.ToString()));
         }
 
         [Fact]
