@@ -294,8 +294,8 @@ namespace IpTableFrontEnd
         }
 
         /// <summary>
-        /// The copy shares the same zone objects rather than copying them. Every Not flag on the
-        /// copy starts off.
+        /// The copy shares the same zone objects rather than copying them. The Not flags are copied
+        /// too.
         /// </summary>
         public override MatchCriteria Clone()
         {
@@ -306,11 +306,12 @@ namespace IpTableFrontEnd
             t.FragmentFlag = _FragmentFlag;
             t.InterfaceIn = _InterfaceIN;
             t.InterfaceOut = _InterfaceOUT;
+            CopyNegations(t, false);
             return t;
         }
         /// <summary>
-        /// Swaps source with destination and input with output interface, so a rule written for
-        /// outgoing traffic can be reused for the reply.
+        /// Swaps source with destination and input with output interface, with their Not flags, so
+        /// a rule written for outgoing traffic can be reused for the reply.
         /// </summary>
         public override MatchCriteria CloneInverted()
         {
@@ -321,7 +322,21 @@ namespace IpTableFrontEnd
             t.FragmentFlag = _FragmentFlag;
             t.InterfaceIn = _InterfaceOUT;
             t.InterfaceOut = _InterfaceIN;
+            CopyNegations(t, true);
             return t;
+        }
+        /// <summary>
+        /// Gives a copy this criterion's Not flags; inverted, the source and destination flags
+        /// trade places, as do the input and output interface flags.
+        /// </summary>
+        protected void CopyNegations(GenericMatch t, bool inverted)
+        {
+            t._InvertProto = _InvertProto;
+            t._InvertFragment = _InvertFragment;
+            t._InvertSrc = inverted ? _InvertDst : _InvertSrc;
+            t._InvertDst = inverted ? _InvertSrc : _InvertDst;
+            t._InvertInterfaceIn = inverted ? _InvertInterfaceOut : _InvertInterfaceIn;
+            t._InvertInterfaceOut = inverted ? _InvertInterfaceIn : _InvertInterfaceOut;
         }
     }
     #endregion

@@ -39,18 +39,30 @@ namespace IpTableFrontEnd
         public override MatchCriteria Clone()
         {
             ICMPMatch t = new ICMPMatch();
+            t.Destination = _Dst;
+            t.Source = _Src;
+            t.FragmentFlag = _FragmentFlag;
+            t.InterfaceIn = _InterfaceIN;
+            t.InterfaceOut = _InterfaceOUT;
+            CopyNegations(t, false);
             t.TypeOfICMP = this.TypeOfICMP;
             t.Invert = this.Invert;
             return t;
         }
 
         /// <summary>
-        /// Negates the type test rather than swapping direction, because the ICMP criterion itself
-        /// has no direction.
+        /// Swaps the zones and interfaces like the other criteria, and negates the type test,
+        /// because the ICMP type itself has no direction.
         /// </summary>
         public override MatchCriteria CloneInverted()
         {
             ICMPMatch t = new ICMPMatch();
+            t.Destination = _Src;
+            t.Source = _Dst;
+            t.FragmentFlag = _FragmentFlag;
+            t.InterfaceIn = _InterfaceOUT;
+            t.InterfaceOut = _InterfaceIN;
+            CopyNegations(t, true);
             t.TypeOfICMP = this.TypeOfICMP;
             t.Invert = ! this.Invert;
             return t;

@@ -81,11 +81,15 @@ namespace IpTableFrontEnd
             {
                  return (_maxSrc);
             }
-            // An end at or below the start swaps the two. For example, start 1000 then end 20
-            // gives 20:1000.
+            // An end below the start swaps the two. For example, start 1000 then end 20 gives
+            // 20:1000. An end equal to the start drops the end to 0, leaving that single port.
             set
             {
-                if (value <= this._minSrc)
+                if (value == this._minSrc)
+                {
+                     this._maxSrc = 0;
+                }
+                else if (value < this._minSrc)
                 {
                      this._maxSrc = this._minSrc;
                      this._minSrc = value;
@@ -102,13 +106,13 @@ namespace IpTableFrontEnd
             {
                 return (_minDst);
             }
-            // This uses > rather than >=. An equal value keeps the end, and min == max then
-            // suppresses output.
+            // As for the source, a start at or above the current end drops the end to 0, leaving a
+            // single port.
             set
             {
                 //se inseriscono porte vecchie in sequenza errata
                 // cancella il valore 
-                if (value > this._maxDst)
+                if (value >= this._maxDst)
                 {
                      this._maxDst = 0;
                 }
@@ -123,7 +127,11 @@ namespace IpTableFrontEnd
             }
             set
             {
-                if (value <= this._minDst)
+                if (value == this._minDst)
+                {
+                     this._maxDst = 0;
+                }
+                else if (value < this._minDst)
                 {
                      this._maxDst = this._minDst;
                      this._minDst = value;
@@ -382,6 +390,7 @@ namespace IpTableFrontEnd
             t.UseMultiPorts = this.UseMultiPorts;
             t._SourcePorts = (Hashtable)this._SourcePorts.Clone();
             t._DestinationPorts = (Hashtable)this._DestinationPorts.Clone();
+            CopyNegations(t, false);
             return t;
         }
         /// <summary>
@@ -404,6 +413,7 @@ namespace IpTableFrontEnd
             t.UseMultiPorts = this.UseMultiPorts;
             t._SourcePorts = (Hashtable)this._DestinationPorts.Clone();
             t._DestinationPorts = (Hashtable)this._SourcePorts.Clone();
+            CopyNegations(t, true);
             return t;
         }
     }

@@ -127,11 +127,16 @@ namespace IpTableFrontEnd
             {
                 return (_maxSrc);
             }
-            // An end at or below the start is swapped with it, so the stored range stays ordered.
-            // For example, start 500 then end 53 gives 53:500.
+            // An end below the start is swapped with it, so the stored range stays ordered. For
+            // example, start 500 then end 53 gives 53:500. An end equal to the start leaves a
+            // single port.
             set
             {
-                if (value <= this._minSrc)
+                if (value == this._minSrc)
+                {
+                    this._maxSrc = 0;
+                }
+                else if (value < this._minSrc)
                 {
                     this._maxSrc = this._minSrc;
                     this._minSrc = value;
@@ -148,13 +153,12 @@ namespace IpTableFrontEnd
             {
                 return (_minDst);
             }
-            // Only a strictly greater value clears the end. An equal value leaves min == max, so
-            // nothing is written.
+            // A start at or above the current end resets the end to 0, leaving a single port.
             set
             {
                 //se inseriscono porte vecchie in sequenza errata
                 // cancella il valore 
-                if (value > this._maxDst)
+                if (value >= this._maxDst)
                 {
                      this._maxDst = 0;
                 }
@@ -169,7 +173,11 @@ namespace IpTableFrontEnd
             }
             set
             {
-                if (value <= this._minDst)
+                if (value == this._minDst)
+                {
+                    this._maxDst = 0;
+                }
+                else if (value < this._minDst)
                 {
                     this._maxDst = this._minDst;
                     this._minDst = value;
@@ -260,6 +268,7 @@ namespace IpTableFrontEnd
             t.UseMultiPorts = UseMultiPorts;
             t._SourcePorts = (Hashtable)_SourcePorts.Clone();
             t._DestinationPorts = (Hashtable)_DestinationPorts.Clone();
+            CopyNegations(t, false);
             return t;
         }
         /// <summary>
@@ -282,6 +291,7 @@ namespace IpTableFrontEnd
             t.UseMultiPorts = UseMultiPorts;
             t._SourcePorts = (Hashtable)_DestinationPorts.Clone();
             t._DestinationPorts = (Hashtable)_SourcePorts.Clone();
+            CopyNegations(t, true);
             return t;
         }
     }

@@ -167,11 +167,19 @@ namespace IpTableFrontEnd
 		{
 			
 			string _result="";
+			// The rules follow the setup of every chain, so that no later flush of a built-in
+			// chain removes the jumps into a user chain.
+			string _rules="";
 			
 			//print the inizialization of the various chains
 
-			foreach( Chain nativeChains in this._filterChains.Values)
+			foreach( System.Collections.Hashtable tableChains in new System.Collections.Hashtable[] { this._filterChains, this._natChains, this._mangleChains })
+			foreach( Chain nativeChains in tableChains.Values)
 			{
+				// The teardown line comes before the chain is set up, so it removes none of the rules
+				// written below.
+				_result+= nativeChains.DestructionDefString;
+				_result+= (char)13+""+(char)10+"";
 				_result+= nativeChains.InitializationString;
 				_result+= (char)13+""+(char)10+"";
 				
@@ -189,17 +197,17 @@ namespace IpTableFrontEnd
 
 				foreach (Rule definitions in nativeChains._ChainDefinitionRules.Values)
 				{
-					_result+= definitions.ToString();
-					_result+= (char)13+""+(char)10+"";
+					_rules+= definitions.ToString();
+					_rules+= (char)13+""+(char)10+"";
 				}
-
-				// The teardown line is written after the chain's rules. For built-in chains it is
-				// a second flush, so it removes the rules just listed.
-				_result+= nativeChains.DestructionDefString;
-				_result+= (char)13+""+(char)10+"";
+				foreach (Rule definitions in nativeChains.MatchRules.Values)
+				{
+					_rules+= definitions.ToString();
+					_rules+= (char)13+""+(char)10+"";
+				}
 			}
 			
-			return _result;
+			return _result + _rules;
 		}
 
 		//Chain creation
@@ -291,9 +299,13 @@ namespace IpTableFrontEnd
 			{
 				case IpTableFrontEnd.Tables.FILTER:
 					// The name must exist; otherwise the cast yields null and setting its Name
-					// throws. Renaming to a name already in use throws from Add after the old
-					// entry has been removed, so the chain is lost.
+					// throws. Renaming to a name already in use throws before the old entry is
+					// removed, so the chain stays as it was.
 					chain = (IpTableFrontEnd.Chain)this._filterChains[ChainName];
+					if (NewName != ChainName && this._filterChains.Contains(NewName))
+					{
+						throw new System.Exception("Chain " + NewName + " already exists");
+					}
 					this._filterChains.Remove(ChainName);
 					chain.Name = NewName;
 					this._filterChains.Add(chain.Name,chain);
@@ -302,6 +314,10 @@ namespace IpTableFrontEnd
 
 				case IpTableFrontEnd.Tables.MANGLE:
 					chain = (IpTableFrontEnd.Chain)this._mangleChains[ChainName];
+					if (NewName != ChainName && this._mangleChains.Contains(NewName))
+					{
+						throw new System.Exception("Chain " + NewName + " already exists");
+					}
 					this._mangleChains.Remove(ChainName);
 					chain.Name = NewName;
 					this._mangleChains.Add(chain.Name,chain);
@@ -310,6 +326,10 @@ namespace IpTableFrontEnd
 
 				case IpTableFrontEnd.Tables.NAT:
 					chain = (IpTableFrontEnd.Chain)this._natChains[ChainName];
+					if (NewName != ChainName && this._natChains.Contains(NewName))
+					{
+						throw new System.Exception("Chain " + NewName + " already exists");
+					}
 					this._natChains.Remove(ChainName);
 					chain.Name = NewName;
 					this._natChains.Add(chain.Name,chain);
@@ -334,9 +354,8 @@ namespace IpTableFrontEnd
 				_rule.ChainName = IpTableSyntax.BuiltInChainConversion[IpTableFrontEnd.BuiltInChain.INPUT].ToString();
 				_rule.CommandType = Command.APPEND;
 				_rule.Destination = ChainName;
-				// The first rule uses the caller's criterion object itself, so later changes by
-				// the caller affect it.
-				_rule.AddMatchCriteria(MatchCriteria);
+				// Each rule takes its own copy, so later changes by the caller affect none of them.
+				_rule.AddMatchCriteria(MatchCriteria.Clone());
 				// The jumps are stored in the target chain's catch rules, not in the built-in
 				// chains they are appended to.
 				_addto.AddChainDefinitionRule(_rule);
@@ -540,10 +559,14 @@ namespace IpTableFrontEnd
 
 		/// <summary>
 		/// The old entry is removed before the new one is added, so renaming a host works. If the
-		/// new name belongs to another host, Add throws and the old entry is already gone.
+		/// new name belongs to another host, this throws before the old entry is removed.
 		/// </summary>
 		public void AlterHost(string HostName, ZoneIpv4 NewHost)
 		{
+			if (NewHost.Name != HostName && this._hosts.Contains(NewHost.Name))
+			{
+				throw new System.Exception("Host " + NewHost.Name + " already exists");
+			}
 			this._hosts.Remove(HostName);
 			this._hosts.Add(NewHost.Name, NewHost);
 		}

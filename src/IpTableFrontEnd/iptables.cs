@@ -453,9 +453,21 @@ namespace IpTableFrontEnd
 			{
 				return this._Table;
 			}
+			// The chain's own commands and its rules move to the new table with it.
 			set
 			{
 				this._Table = value;
+				this._InitializationRule.Table = value;
+				this._PolicyRule.Table = value;
+				this._DestructionRule.Table = value;
+				foreach (Rule rule in this._ChainDefinitionRules.Values)
+				{
+					rule.Table = value;
+				}
+				foreach (Rule rule in this._MatchRules.Values)
+				{
+					rule.Table = value;
+				}
 			}
 		}
 

@@ -91,24 +91,27 @@ namespace IpT3.Tests
         }
 
         [Fact]
-        public void FirewallToStringListsEachFilterChainsLines()
+        public void FirewallToStringSetsUpTheChainsOfEveryTableBeforeTheirRules()
         {
             Firewall fw = new Firewall();
             fw.CreateUserChain(Tables.FILTER, "A");
             fw.AddFilterCatchingRule("A");
+            fw.AddFilterMatchingRule("A", FromLan());
+            fw.CreateUserChain(Tables.NAT, "N");
             string[] lines = fw.ToString().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-            foreach (string chain in new[] { "INPUT", "OUTPUT", "FORWARD" })
+            foreach (string chain in new[] { "filter INPUT", "filter OUTPUT", "filter FORWARD", "nat PREROUTING", "nat POSTROUTING", "nat OUTPUT", "mangle INPUT", "mangle OUTPUT", "mangle FORWARD" })
             {
-                int at = Array.IndexOf(lines, "$IPTABLES -t filter -F " + chain + " ");
-                Assert.Equal("$IPTABLES -t filter -P " + chain + " DROP", lines[at + 1]);
-                Assert.Equal("$IPTABLES -t filter -F " + chain + " ", lines[at + 2]);
+                string[] tableAndName = chain.Split(' ');
+                int at = Array.IndexOf(lines, "$IPTABLES -t " + tableAndName[0] + " -F " + tableAndName[1] + " ");
+                Assert.Equal(lines[at], lines[at + 1]);
+                Assert.Equal("$IPTABLES -t " + chain.Replace(" ", " -P ") + " DROP", lines[at + 2]);
             }
-            int user = Array.IndexOf(lines, "$IPTABLES -t filter -N A ");
-            Assert.Equal(new[] { "$IPTABLES -t filter -A FORWARD -j A", "$IPTABLES -t filter -A INPUT -j A", "$IPTABLES -t filter -A OUTPUT -j A" },
-                lines.Skip(user + 1).Take(3).OrderBy(l => l).ToArray());
-            Assert.Equal("$IPTABLES -t filter -X A ", lines[user + 4]);
-            Assert.Equal(14, lines.Length);
+            Assert.Equal("$IPTABLES -t filter -N A ", lines[Array.IndexOf(lines, "$IPTABLES -t filter -X A ") + 1]);
+            Assert.Equal("$IPTABLES -t nat -N N ", lines[Array.IndexOf(lines, "$IPTABLES -t nat -X N ") + 1]);
+            Assert.Equal(new[] { "$IPTABLES -t filter -A FORWARD -j A", "$IPTABLES -t filter -A INPUT -j A", "$IPTABLES -t filter -A OUTPUT -j A", "$IPTABLES -t filter -I A  -p all -s  $LAN -j ACCEPT" },
+                lines.Skip(31).OrderBy(l => l, StringComparer.Ordinal).ToArray());
+            Assert.Equal(35, lines.Length);
         }
     }
 }

@@ -27,7 +27,8 @@ namespace IpT3.Tests
             match.NotInterfaceIn = match.NotInterfaceOut = match.NotFragment = true;
 
             Assert.Equal(" -p !udp -s  !$A -d  !$B -i  !eth0 -o  !eth1 ! -f  ", match.ToString());
-            Assert.Equal(" -p udp -s  $B -d  $A -i  eth1 -o  eth0  -f  ", match.CloneInverted().ToString());
+            Assert.Equal(match.ToString(), match.Clone().ToString());
+            Assert.Equal(" -p !udp -s  !$B -d  !$A -i  !eth1 -o  !eth0 ! -f  ", match.CloneInverted().ToString());
         }
 
         [Fact]
@@ -43,6 +44,16 @@ namespace IpT3.Tests
 
             tcp.None = true;
             Assert.Contains("--tcp-flags NONE ", tcp.ToString());
+
+            TCPMatch single = new TCPMatch();
+            single.SourcePort = 1000;
+            single.SourcePortEnd = 1000;
+            single.DestinationPort = 20;
+            single.DestinationPortEnd = 25;
+            single.DestinationPort = 25;
+            Assert.Equal(" -p tcp --source-port 1000 --destination-port 25", single.ToString());
+            single.DestinationPortEnd = 25;
+            Assert.Equal(" -p tcp --source-port 1000 --destination-port 25", single.ToString());
 
             TCPMatch multi = new TCPMatch();
             multi.UseMultiPorts = true;
@@ -66,8 +77,13 @@ namespace IpT3.Tests
             Assert.Equal(" -p udp --source-port 53:500 --destination-port 123", udp.ToString());
             Assert.Equal(" -p udp --source-port 123 --destination-port 53:500", udp.CloneInverted().ToString());
 
+            udp.DestinationPortEnd = 200;
+            udp.DestinationPort = 200;
+            Assert.Equal(" -p udp --source-port 53:500 --destination-port 200", udp.ToString());
+
             udp.UseMultiPorts = true;
             udp.AddSourcePort(53);
+            Assert.Equal(" -p udp -m multiport  --source-port 53 ", udp.Clone().ToString());
             Assert.Equal(" -p udp -m multiport  --destination-port 53 ", udp.CloneInverted().ToString());
         }
 
@@ -76,9 +92,13 @@ namespace IpT3.Tests
         {
             ICMPMatch icmp = new ICMPMatch();
             icmp.TypeOfICMP = ICMPType.echo_request;
+            icmp.Source = Host("A");
+            icmp.NotSource = true;
+            icmp.InterfaceIn = "eth0";
 
-            Assert.Equal(" -p icmp --icmp-type echo-request", icmp.ToString());
-            Assert.Equal(" -p icmp --icmp-type !echo-request", icmp.CloneInverted().ToString());
+            Assert.Equal(" -p icmp -s  !$A -i  eth0 --icmp-type echo-request", icmp.ToString());
+            Assert.Equal(icmp.ToString(), icmp.Clone().ToString());
+            Assert.Equal(" -p icmp -d  !$A -o  eth0 --icmp-type !echo-request", icmp.CloneInverted().ToString());
         }
 
         [Fact]

@@ -9,11 +9,17 @@ namespace IpT3.Tests
         [Fact]
         public void ChainCommandsTakeTheTargetAsAnArgument()
         {
-            Chain chain = new Chain(Tables.NAT);
+            Chain chain = new Chain(Tables.FILTER);
             chain.Name = "PREROUTING";
             chain.IsBuiltIN = true;
             chain.DefPolicy = Policy.ACCEPT;
+            Rule rule = new Rule();
+            rule.ChainName = "PREROUTING";
+            rule.Destination = "ACCEPT";
+            chain.AddChainMatchingRule(rule);
+            chain.Table = Tables.NAT;
 
+            Assert.Equal("$IPTABLES -t nat -I PREROUTING -j ACCEPT", rule.ToString());
             Assert.Equal("$IPTABLES -t nat -F PREROUTING ", chain.InitializationString);
             Assert.Equal("$IPTABLES -t nat -P PREROUTING ACCEPT", chain.PolicyDefString);
             Assert.Equal("$IPTABLES -t nat -F PREROUTING ", chain.DestructionDefString);
